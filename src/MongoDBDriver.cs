@@ -37,9 +37,7 @@ public class MongoClass<TDocumentEntity>
         {
             // Cast throws InvalidCastException at enumeration when TSelectEntity is not
             // TReturnEntity or a type derived from it.
-            var result = query.Select(expSelect.Expression).Cast<TReturnEntity>().ToList();
-
-            return result;
+            return query.Select(expSelect.Expression).Cast<TReturnEntity>().ToList();
         }
 
         return query.Cast<TReturnEntity>().ToList();
